@@ -1,0 +1,34 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Each instance adds its transform to a shared static list on Awake, so any code can reach all
+/// entrance points through RegisteredPoints or Count.
+/// </summary>
+public class BossEntrancePoint : MonoBehaviour
+{
+    private static List<Transform> registeredPoints = new List<Transform>();
+
+    public static List<Transform> RegisteredPoints
+    {
+        get
+        {
+            return registeredPoints;
+        }
+    }
+
+    public static int Count
+    {
+        get 
+        {
+            return registeredPoints.Count;
+        }
+    }
+
+    void Awake()
+    {
+        // Nothing here removes entries, so the list keeps every point added since startup,
+        // including destroyed ones, and reloading a scene adds its points again.
+        registeredPoints.Add(transform);
+    }
+}
