@@ -16,7 +16,6 @@ public class Audio : AudioEvent
         vol = source.volume * volume;
 
         source.clip = clip;
-        source.Play();
         source.PlayOneShot(clip, vol);
     }
 

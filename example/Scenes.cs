@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>The scenes of the build, by the names the scripts load.</summary>
+public static class Scenes
+{
+    public static void Register()
+    {
+        LayerMask.AddLayer(Build.Action, "Action");
+        LayerMask.AddLayer(Build.Outline, "Outline");
+        Engine.RegisterScene("Game", GameScene.Build);
+    }
+}
