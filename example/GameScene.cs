@@ -153,8 +153,8 @@ public static class GameScene
         GameManager gm = gameManager.AddComponent<GameManager>();
         UIManager ui = gameManager.GetComponent<UIManager>();
         GameObject canvas = gameManager.Child("Canvas", rect: true);
-        ui.pauseButton = canvas.Child("Pause Button", rect: true);
-        ui.panelDebug = canvas.Child("Debug Panel", rect: true);
+        ui.pauseButton = canvas.Overlay("Pause Button");
+        ui.panelDebug = canvas.Overlay("Debug Panel");
         ui.panelPause = canvas.Panel("Pause Panel").gameObject;
         ui.panelGameOver = canvas.Panel("Game Over Panel").gameObject;
         ui.textGameOverMoney = ui.panelGameOver.Text("Game Over Money");
@@ -187,7 +187,7 @@ public static class GameScene
         GameObject missEffect = Effect("Touch Miss");
         Effect("Splash A").Hidden().transform.parent = missEffect.transform;
         Effect("Splash B").Hidden().transform.parent = missEffect.transform;
-        GameObject trail = Make("Swipe Trail", Vector3.zero);
+        GameObject trail = Effect("Swipe Trail");
         trail.AddComponent<TrailRenderer>();
 
         Make("Input", Vector3.zero).AddComponent<InputManagerV2>()

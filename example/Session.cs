@@ -23,7 +23,12 @@ public class Session
         Scenes.Register();
     }
 
-    public void Start(string scene) => Engine.LoadScene(scene);
+    /// <summary>Loads the first scene and runs its first frame.</summary>
+    public void Start(string scene)
+    {
+        Engine.LoadScene(scene);
+        Frames(1);
+    }
 
     /// <summary>Runs one command line; `#` starts a comment.</summary>
     public void Run(string line)

@@ -382,9 +382,8 @@ public class InputManagerV2 : MonoBehaviour
         if(swipesStunTimer >= swipeStunCheckTimer)
         {
             swipesStunTimer = 0f;
-            // With defaults, two or more swipes within one 1-second check start the stun; the test
-            // is at or above the limit, not above it.
-            if(swipesDone >= swipeStunMaxSwipes)
+            // With defaults, more than two swipes within one 1-second check start the stun.
+            if(swipesDone > swipeStunMaxSwipes)
             {
                 // Each qualifying check starts another recovery coroutine; an earlier one
                 // finishing resets the cooldown and hides the VFX while a later one is still
