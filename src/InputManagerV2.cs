@@ -149,6 +149,7 @@ public class InputManagerV2 : MonoBehaviour
                         // non sto più swipando
                         SwipeEnd();
                         detecting = false;
+                        isSwiping = false;
                     }
                 }
             }

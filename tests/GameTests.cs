@@ -118,6 +118,9 @@ public class GameTests
         Assert.False(fish);
         Assert.Equal(1, AchievementManager.countSwipe);
         Assert.NotNull(Play.Find("Coin(Clone)"));
+        fish = Play.Spawn("Fish", new Vector3(-4, 1.5f, -6));
+        play.TapOn(fish.transform.position);
+        Assert.Equal(1, fish.life);
 
         play.SwipeThrough(DonutPosition);
         play.Wait(0.2f);

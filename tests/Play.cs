@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -51,7 +52,8 @@ public class Play
     public static Fish Spawn(string prefab, Vector3 position)
     {
         Spawner spawner = SingletonSemiGod<Spawner>.Instance;
-        GameObject original = spawner.CurrentPhase.fishesToSpawn.Select(f => f.prefab).Append(spawner.CurrentPhase.baseFish)
+        var phases = (List<PhaseData>)typeof(Spawner).GetField("phases", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(spawner);
+        GameObject original = phases.SelectMany(phase => phase.fishesToSpawn.Select(f => f.prefab).Append(phase.baseFish))
             .First(p => p.name == prefab);
         Fish fish = Object.Instantiate(original, position, Quaternion.identity).GetComponent<Fish>();
         fish.SetExitPoint(spawner.exitPoints[0]);
