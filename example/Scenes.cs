@@ -8,5 +8,6 @@ public static class Scenes
         LayerMask.AddLayer(Build.Action, "Action");
         LayerMask.AddLayer(Build.Outline, "Outline");
         Engine.RegisterScene("Game", GameScene.Build);
+        Engine.RegisterScene("Achievement", AchievementScene.Build);
     }
 }

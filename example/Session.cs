@@ -144,9 +144,10 @@ public class Session
             .GroupBy(o => o.name).Select(g => g.Count() > 1 ? g.Key + " x" + g.Count() : g.Key).ToList();
         if (effects.Count > 0) output.WriteLine("Effects: " + string.Join(", ", effects));
 
-        var texts = live.Select(o => o.GetComponent<TextMeshProUGUI>()).Where(t => t != null && !string.IsNullOrEmpty(t.text))
-            .Select(t => $"{t.name} \"{t.text}\"").ToList();
-        if (texts.Count > 0) output.WriteLine("Texts: " + string.Join(", ", texts));
+        foreach (TextMeshProUGUI text in live.Select(o => o.GetComponent<TextMeshProUGUI>()).Where(t => t != null && !string.IsNullOrEmpty(t.text)))
+        {
+            output.WriteLine($"Text {text.name}: \"{text.text}\"");
+        }
 
         if (Build.Panels.Count > 0)
         {

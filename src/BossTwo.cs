@@ -81,6 +81,7 @@ public class BossTwo : MonoBehaviour
     private void Die()
     {
         Destroy(this.gameObject);
+        SingletonSemiGod<GameManager>.Instance.bossfight = false;
         Debug.Log("DieBoss2");
     }
 

@@ -28,21 +28,21 @@ public class Destroyer : MonoBehaviour
     }
 
     /// <summary>
-    /// Bonus flags are matched by exact object name, so a renamed or "(Clone)"-suffixed instance
-    /// never sets them.
+    /// Bonus flags are matched by the start of the object name, so spawned "(Clone)"-suffixed
+    /// instances set them too.
     /// </summary>
     private void OnTriggerStay(Collider other)
     {
-        if(other.gameObject.name == "Moon Fish")
+        if(other.gameObject.name.StartsWith("Moon Fish"))
         {
             Achievement.FishBonus1 = true;
         }
 
-        if (other.gameObject.name == "FishBonus2")
+        if (other.gameObject.name.StartsWith("FishBonus2"))
         {
             Achievement.FishBonus2 = true;
         }
-        if (other.gameObject.name == "FishBonus3")
+        if (other.gameObject.name.StartsWith("FishBonus3"))
         {
             Achievement.FishBonus3 = true;
         }

@@ -260,8 +260,8 @@ public class InputManagerV2 : MonoBehaviour
             AchievementManager.count++;
             
         }
-        // Matched by exact GameObject name; renamed or suffixed instances do not trigger this.
-        if(fish.name=="Moon Fish")
+        // Matched by the start of the GameObject name, so spawned "(Clone)" instances count too.
+        if(fish.name.StartsWith("Moon Fish"))
         {
             Debug.Log("Moon Fish tocado");
             Achievement.moonFish = true;

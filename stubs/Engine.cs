@@ -358,7 +358,7 @@ namespace UnityEngine
             {
                 foreach (FieldInfo f in t.GetFields(Declared))
                 {
-                    if (f.IsInitOnly || (f.Attributes & FieldAttributes.NotSerialized) != 0) continue;
+                    if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute))) continue;
                     if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
                     f.SetValue(target, CopyValue(f.GetValue(source), map));
                 }

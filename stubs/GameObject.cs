@@ -125,7 +125,6 @@ namespace UnityEngine
         internal bool done;
         internal int resumeFrame;
         internal float resumeTime;
-        internal Coroutine waitFor;
     }
 
     public sealed class WaitForSeconds : YieldInstruction

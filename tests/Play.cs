@@ -14,7 +14,7 @@ public class Play
     public readonly StringWriter Output = new StringWriter();
     public readonly Session Session;
 
-    public Play(string scene = "Game")
+    public Play(string scene = "Game", string prefs = null)
     {
         Engine.Reset();
         FishExitPoint.RegisteredPoints.Clear();
@@ -26,7 +26,7 @@ public class Play
                 f.SetValue(null, false);
             }
         }
-        PlayerPrefs.FilePath = Path.Combine(Path.GetTempPath(), "donut-prefs-" + System.Guid.NewGuid() + ".txt");
+        PlayerPrefs.FilePath = prefs ?? Path.Combine(Path.GetTempPath(), "donut-prefs-" + System.Guid.NewGuid() + ".txt");
         Session = new Session(Output);
         Session.Start(scene);
     }
