@@ -31,8 +31,7 @@ public static class Assets
     public static readonly StateData AreaTouch = State(global::State.Type.AreaTouch, 5, 0, new Color(1, 0.3f, 0.1f, 0.4f));
     public static readonly StateData SlowFish = State(global::State.Type.SlowFish, 5, 0.5f, new Color(0.3f, 0.5f, 1, 0.4f));
 
-    /// <summary>The Menu's texts: 0 Compendium, 1 Fishdex (one name in every language), 2 Language,
-    /// 3 Play.</summary>
+    /// <summary>The Menu's texts: 0 Compendium, 1 Fishdex (one name in every language), 2 Language.</summary>
     public static readonly LangData Lang = MakeLang();
 
     /// <summary>One sound for each event the AudioManager plays, by its field name.</summary>
@@ -94,7 +93,6 @@ public static class Assets
             Text("Compendium", ("EN", "Compendium"), ("IT", "Compendio")),
             Text("Fishdex", ("EN", "Fishdex")),
             Text("Language", ("EN", "Language"), ("IT", "Lingua")),
-            Text("Play", ("EN", "Play"), ("IT", "Gioca")),
         });
         return lang;
     }

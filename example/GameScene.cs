@@ -14,6 +14,7 @@ public static class GameScene
     public class Common
     {
         public GameObject Donut;
+        public GameObject Canvas;
         public Transform[] ExitPoints;
         public GameObject Coin;
         public GameObject DeathEffect;
@@ -152,7 +153,7 @@ public static class GameScene
         GameObject gameManager = Make("GameManager", Vector3.zero);
         GameManager gm = gameManager.AddComponent<GameManager>();
         UIManager ui = gameManager.GetComponent<UIManager>();
-        GameObject canvas = gameManager.Child("Canvas", rect: true);
+        GameObject canvas = common.Canvas = gameManager.Child("Canvas", rect: true);
         ui.pauseButton = canvas.Overlay("Pause Button");
         ui.panelDebug = canvas.Overlay("Debug Panel");
         ui.panelPause = canvas.Panel("Pause Panel").gameObject;

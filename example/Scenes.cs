@@ -9,5 +9,7 @@ public static class Scenes
         LayerMask.AddLayer(Build.Outline, "Outline");
         Engine.RegisterScene("Game", GameScene.Build);
         Engine.RegisterScene("Achievement", AchievementScene.Build);
+        Engine.RegisterScene("Tutorial", TutorialScene.Build);
+        Engine.RegisterScene("Menu", MenuScene.Build);
     }
 }

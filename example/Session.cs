@@ -149,6 +149,11 @@ public class Session
             output.WriteLine($"Text {text.name}: \"{text.text}\"");
         }
 
+        foreach (UnityEngine.UI.Image image in live.Select(o => o.GetComponent<UnityEngine.UI.Image>()).Where(i => i != null && i.sprite))
+        {
+            output.WriteLine($"Image {image.name}: {image.sprite.name}");
+        }
+
         if (Build.Panels.Count > 0)
         {
             output.WriteLine("Panels: " + string.Join(", ", Build.Panels.Where(p => p).Select(p => p.name + (p.GetBool("Open") ? " open" : " closed"))));
@@ -170,6 +175,7 @@ public class Session
             if (gm.activeEffect && gm.activeEffect.activeSelf) output.WriteLine("Overlay: " + gm.activeEffect.GetComponent<UnityEngine.UI.Image>().color);
         }
 
+        foreach (var bar in Build.Scrollbars) output.WriteLine($"Scrollbar {bar.Key}: {bar.Value.value:0.000}");
         if (Build.Buttons.Count + Build.Scrollbars.Count > 0)
         {
             output.WriteLine("Buttons: " + string.Join(", ", Build.Buttons.Keys.Concat(Build.Scrollbars.Keys)));

@@ -26,6 +26,8 @@ public class Play
                 f.SetValue(null, false);
             }
         }
+        foreach (CardData card in Assets.Cards.Values) card.Reset();
+        typeof(LangData).GetField("currentLanguage", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Assets.Lang, LangData.ShortCode.None);
         PlayerPrefs.FilePath = prefs ?? Path.Combine(Path.GetTempPath(), "donut-prefs-" + System.Guid.NewGuid() + ".txt");
         Session = new Session(Output);
         Session.Start(scene);
