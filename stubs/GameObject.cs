@@ -17,8 +17,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name, params Type[] components) : this(name, components.Contains(typeof(RectTransform)))
         {
             foreach (Type type in components)
@@ -92,7 +90,6 @@ namespace UnityEngine
         public GameObject gameObject { get => owner; internal set => owner = value; }
         public Transform transform => owner.transform;
         public override string name { get => owner.name; set => owner.name = value; }
-        public string tag { get => owner.tag; set => owner.tag = value; }
 
         public bool CompareTag(string tag) => owner.CompareTag(tag);
         public T GetComponent<T>() => owner.GetComponent<T>();

@@ -228,7 +228,7 @@ namespace UnityEngine
         internal const int Seed = 12345;
         static System.Random generator = new System.Random(Seed);
 
-        public static void InitState(int seed) => generator = new System.Random(seed);
+        internal static void InitState(int seed) => generator = new System.Random(seed);
 
         /// <summary>The max is excluded; an empty range gives min.</summary>
         public static int Range(int minInclusive, int maxExclusive)

@@ -18,7 +18,6 @@ namespace UnityEngine
 
         public override bool Equals(object other) => other is Object o ? ReferenceEquals(this, o) : other == null && IsNull(this);
         public override int GetHashCode() => base.GetHashCode();
-        public override string ToString() => name;
 
         public static void Destroy(Object obj) => Engine.Destroy(obj);
         public static void DontDestroyOnLoad(Object target) => Engine.DontDestroyOnLoad(target);

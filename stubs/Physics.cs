@@ -83,7 +83,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Vector3 point;
-        public float distance;
         public Collider collider;
     }
 
@@ -103,7 +102,7 @@ namespace UnityEngine
                 Bounds b = c.bounds;
                 if (b.Contains(ray.origin) || !Enter(ray, b, out float t) || t > maxDistance || t >= nearest) continue;
                 nearest = t;
-                hitInfo = new RaycastHit { point = ray.origin + ray.direction * t, distance = t, collider = c };
+                hitInfo = new RaycastHit { point = ray.origin + ray.direction * t, collider = c };
             }
             return hitInfo.collider is object;
         }

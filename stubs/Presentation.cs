@@ -43,7 +43,6 @@ namespace UnityEngine
         public float volume = 1;
         public AudioClip clip;
 
-        public void Play() => Engine.Output("[Sound] " + clip?.name);
         public void PlayOneShot(AudioClip clip, float volumeScale) => Engine.Output("[Sound] " + clip?.name + " at " + volumeScale.ToString("0.00"));
     }
 }
