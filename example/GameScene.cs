@@ -116,8 +116,6 @@ public static class GameScene
             Phase("Phase 2", common.Fish, boss2, false,
                 Extra(bonus2, 20, 20), Extra(bonus3, 20, 20), Extra(dropFish, 20, 20)),
         });
-
-        Buttons["money"] = () => Object.FindObjectOfType<MoneyCounter>().AddMoney(10);
     }
 
     /// <summary>The camera, the donut, the GameManager with its HUD, the input, the audio, the
@@ -168,7 +166,7 @@ public static class GameScene
 
         GameObject counter = Make("Money Counter", new Vector3(12, 1.5f, 6), tag: "MoneyCounter");
         counter.Box(Vector3.one, true);
-        counter.AddComponent<MoneyCounter>().Set("moneyText", moneyDisplay.Text("Money", "0000"));
+        MoneyCounter moneyCounter = counter.AddComponent<MoneyCounter>().Set("moneyText", moneyDisplay.Text("Money", "0000"));
 
         Make("Air", new Vector3(8, 1.5f, 0), tag: "Air");
 
@@ -232,6 +230,7 @@ public static class GameScene
         Buttons["godmode"] = gm.ToggleGodMode;
         Buttons["openpause"] = ui.OpenPanelPause;
         Buttons["closepause"] = ui.ClosePanelPause;
+        Buttons["money"] = () => moneyCounter.AddMoney(10);
         return common;
     }
 
