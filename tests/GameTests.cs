@@ -160,6 +160,11 @@ public class GameTests
         play.Run("press pause");
         play.Wait(0.5f);
         Assert.NotEqual(held, fish.transform.position);
+        Assert.False(Play.Find("Pause Panel").GetComponent<Animator>().GetBool("Open"));
+        play.Run("press openpause");
+        Assert.True(Play.Find("Pause Panel").GetComponent<Animator>().GetBool("Open"));
+        play.Run("press closepause");
+        Assert.False(Play.Find("Pause Panel").GetComponent<Animator>().GetBool("Open"));
 
         play.Run("press godmode");
         PlayerManager.Instance.Hurt(50);
