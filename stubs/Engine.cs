@@ -94,7 +94,7 @@ namespace UnityEngine
             Time.time += deltaTime;
             Input.BeginFrame();
 
-            foreach (MonoBehaviour b in Behaviours())
+            foreach (MonoBehaviour b in Live<MonoBehaviour>().ToList())
             {
                 if (!b.started && b.enabled && Runs(b) && !PendingDestroy(b.gameObject))
                 {
@@ -103,7 +103,7 @@ namespace UnityEngine
                 }
             }
 
-            foreach (MonoBehaviour b in Behaviours())
+            foreach (MonoBehaviour b in Live<MonoBehaviour>().ToList())
             {
                 if (b.started && b.enabled && Runs(b)) Send(b, "Update");
             }
@@ -156,9 +156,6 @@ namespace UnityEngine
             }
             return false;
         }
-
-        static List<MonoBehaviour> Behaviours()
-            => objects.Where(o => !o.destroyed && o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
 
         internal static GameObject GameObjectOf(Object o) => o as GameObject ?? ((Component)o).gameObject;
 

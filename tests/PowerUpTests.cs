@@ -8,13 +8,20 @@ public class PowerUpTests
 {
     static GameObject Overlay => GameManager.Instance.activeEffect;
 
+    /// <summary>A Drop Fish whose power-ups each drop with the given chance in percent.</summary>
+    static FishDrop DropFish(Vector3 position, float chance)
+    {
+        var fish = (FishDrop)Play.Spawn("Drop Fish", position);
+        for (int i = 0; i < fish.powerUps.Length; i++) fish.powerUps[i].probabilityToSpawn = chance;
+        return fish;
+    }
+
     [Fact]
     public void ADropFishPowerUpRisesToAirAndTheDonutSwipedUnderItTakesItsState()
     {
         var play = new Play();
         play.Run("press godmode");
-        var fish = (FishDrop)Play.Spawn("Drop Fish", new Vector3(2, 1.5f, 2.5f));
-        for (int i = 0; i < fish.powerUps.Length; i++) fish.powerUps[i].probabilityToSpawn = 100;
+        FishDrop fish = DropFish(new Vector3(2, 1.5f, 2.5f), 100);
         play.Wait(0.1f);
         play.TapOn(fish.transform.position);
         play.TapOn(fish.transform.position);
@@ -96,10 +103,8 @@ public class PowerUpTests
     public void APowerUpNotTakenExpiresAndADropNeedsItsChance()
     {
         var play = new Play();
-        var never = (FishDrop)Play.Spawn("Drop Fish", new Vector3(-4, 1.5f, 6));
-        for (int i = 0; i < never.powerUps.Length; i++) never.powerUps[i].probabilityToSpawn = -1;
-        var always = (FishDrop)Play.Spawn("Drop Fish", new Vector3(-4, 1.5f, -6));
-        for (int i = 0; i < always.powerUps.Length; i++) always.powerUps[i].probabilityToSpawn = 100;
+        FishDrop never = DropFish(new Vector3(-4, 1.5f, 6), -1);
+        FishDrop always = DropFish(new Vector3(-4, 1.5f, -6), 100);
         play.Wait(0.1f);
         never.Die(Fish.HurtMode.Touch);
         always.Die(Fish.HurtMode.Touch);
