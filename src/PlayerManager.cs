@@ -327,8 +327,7 @@ public class PlayerManager : SingletonSemiGod<PlayerManager>
     #region Health
 
     /// <summary>
-    /// Damage above the remaining health clamps it to 0, marks the player dead and starts death;
-    /// later calls keep subtracting but no longer pass the health check.
+    /// Damage above the remaining health clamps it to 0 and starts death.
     /// </summary>
     public void Hurt(float damage)
     {
@@ -347,7 +346,6 @@ public class PlayerManager : SingletonSemiGod<PlayerManager>
         if (health <= 0.0f)
         {
             health = 0.0f;
-            isAlive = false;
             Die();
         }
 
@@ -388,8 +386,10 @@ public class PlayerManager : SingletonSemiGod<PlayerManager>
 
     public void Die()
     {
-        // No death while a tutorial manager exists; the player is still flagged not alive by Hurt.
+        // No death while a tutorial manager exists; the player stays alive.
         if (SingletonSemiGod<TutorialManager>.Instance) return;
+
+        isAlive = false;
 
         StartCoroutine(DieRoutine());
         AudioManager._gameOver = true;

@@ -45,13 +45,9 @@ public class TutorialTests
         play.Wait(2.1f);
     }
 
-    [Fact]
-    public void TheStepsRunInOrderToThePlayButton()
+    /// <summary>From the swipe steps to the play button, which opens the Game scene.</summary>
+    static void PassTheRestToPlay(Play play)
     {
-        var play = new Play("Tutorial");
-        Assert.False(PlayerManager.Instance.canSwipe);
-        PassTouchSteps(play);
-
         Assert.False(PlayerManager.Instance.canTouch);
         WhileStep(play, "Some fish are coming.", fish => { });
         Assert.Equal("Swipe them off the sea!", Step);
@@ -79,6 +75,16 @@ public class TutorialTests
     }
 
     [Fact]
+    public void TheStepsRunInOrderToThePlayButton()
+    {
+        var play = new Play("Tutorial");
+        Assert.False(PlayerManager.Instance.canSwipe);
+        PassTouchSteps(play);
+
+        PassTheRestToPlay(play);
+    }
+
+    [Fact]
     public void TooManyBitesLeadToTheVariantWhichStartsOverWhenTheDonutSinks()
     {
         var play = new Play("Tutorial");
@@ -97,6 +103,12 @@ public class TutorialTests
         Assert.Equal("Kill five fish, and keep the donut afloat.", Step);
         Assert.Equal(100, PlayerManager.Instance.Health);
         Assert.False(GameManager.Instance.Lost);
+
+        play.Wait(0.1f);
+        Assert.True(PlayerManager.Instance.defaultDonutMesh.activeSelf);
+        WhileStep(play, "Kill five fish, and keep the donut afloat.", fish => Kill(play, fish));
+        play.Wait(2.1f);
+        PassTheRestToPlay(play);
     }
 
     [Fact]
