@@ -33,6 +33,8 @@ public static class MenuScene
         GameObject compendium = menu.Child("Compendium", rect: true);
         Lang(compendium, "Compendium Title", 0);
         ScrollRect scroll = compendium.AddComponent<ScrollRect>();
+        scroll.viewport = (RectTransform)compendium.transform;
+        scroll.viewport.sizeDelta = new Vector2(1080, 400);
         Scrollbar scrollbar = compendium.Child("Scrollbar", rect: true).AddComponent<Scrollbar>();
         scroll.horizontalScrollbar = scrollbar;
         Scrollbars["compendium"] = scrollbar;

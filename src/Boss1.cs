@@ -166,9 +166,12 @@ public class Boss1 : MonoBehaviour
 
         // Entrances on the positive z side face the mesh flipped so forward points back across the
         // screen.
-        if (transform.position.z > 0 && mesh.transform.eulerAngles != new Vector3(180,0,0))
+        if (transform.position.z > 0)
         {
-            mesh.transform.eulerAngles = new Vector3(180, 0, 0);
+            if (mesh.transform.eulerAngles != new Vector3(180,0,0))
+            {
+                mesh.transform.eulerAngles = new Vector3(180, 0, 0);
+            }
         }
         else if(mesh.transform.eulerAngles != new Vector3(0, 0, 0))
         {

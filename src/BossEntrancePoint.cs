@@ -27,8 +27,12 @@ public class BossEntrancePoint : MonoBehaviour
 
     void Awake()
     {
-        // Nothing here removes entries, so the list keeps every point added since startup,
-        // including destroyed ones, and reloading a scene adds its points again.
+        // A destroyed point leaves the list, so a reloaded scene holds only its own points.
         registeredPoints.Add(transform);
+    }
+
+    void OnDestroy()
+    {
+        registeredPoints.Remove(transform);
     }
 }

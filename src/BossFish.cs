@@ -100,8 +100,8 @@ public class BossFish : MonoBehaviour
     }
 
     /// <summary>
-    /// Touching a wall stops the boss and starts the pause timer; touching anything else cancels
-    /// the timer, leaving speed at 0.
+    /// Touching a wall stops the boss and starts the pause timer; touching anything else while it
+    /// moves cancels the timer.
     /// </summary>
     private void OnTriggerEnter(Collider other)
     {
@@ -110,7 +110,7 @@ public class BossFish : MonoBehaviour
             initTime = true;
             speedBoss = 0;
         }
-        else
+        else if (speedBoss > 0)
         {
             initTime = false;
         }

@@ -51,9 +51,9 @@ public class Compendio : MonoBehaviour
 
         cards = horizontalLayoutGroup.transform.childCount;
 
-        // Example: 10 cards of width 200 with spacing 20 give 10*200 + 10*20 = 2200; padding is
-        // read above but not added in.
-        fullWidth = (cards * cardWidth) + (cards * spacing);
+        // The content's width. Example: 10 cards of width 200 with spacing 20 and padding 20 on
+        // each side give 20 + 10*200 + 9*20 + 20 = 2220.
+        fullWidth = paddingLeft + (cards * cardWidth) + ((cards - 1) * spacing) + paddingRight;
 
         if (lockScroll)
         {
@@ -69,17 +69,18 @@ public class Compendio : MonoBehaviour
     private void FixScrollPosition()
     {
         var smVal = scrollbar.value;
-        // Maps the 0..1 scroll value to a card index; a value of exactly 1 would give cards, so it
-        // is clamped to the last card below.
-        int c = (int)(cards * smVal);
+        // The 0..1 scroll value runs over the content's width beyond the viewport; the card whose
+        // centre is nearest the viewport's centre is chosen, clamped to the last card below.
+        float viewportWidth = scrollRect.viewport.rect.width;
+        int c = Mathf.RoundToInt((smVal * (fullWidth - viewportWidth) + viewportWidth / 2 - paddingLeft - cardWidth / 2) / (cardWidth + spacing));
         if (c >= cards)
             c = cards - 1;
 
         RectTransform child = (RectTransform)horizontalLayoutGroup.transform.GetChild(c);
 
-        // Centers the chosen card: with width 200, spacing 20, index 2 and fullWidth 2200, (400 +
-        // 40 + 100) / 2200 ≈ 0.245.
-        float newVal = (c * cardWidth + (c * spacing) + cardWidth / 2) / fullWidth;
+        // Centers the chosen card in the viewport: with padding 20, width 200, spacing 20, index 4,
+        // a viewport of 1080 and fullWidth 2220, (20 + 800 + 80 + 100 - 540) / 1140 ≈ 0.404.
+        float newVal = (paddingLeft + c * cardWidth + (c * spacing) + cardWidth / 2 - viewportWidth / 2) / (fullWidth - viewportWidth);
 
         scrollbar.value = newVal;
         scrollRect.horizontalScrollbar.value = newVal;

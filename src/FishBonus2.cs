@@ -30,7 +30,6 @@ public class FishBonus2 : Fish
 
     protected override void Update()
     {
-        // In the non-attack branch base.Update runs a second time in the same frame.
         base.Update();
 
         if (okAttack)
@@ -38,10 +37,6 @@ public class FishBonus2 : Fish
             
             myTransform.Translate(dir * 4 * Time.deltaTime);
             MoveS();
-        }
-        else
-        {
-            base.Update();
         }
     }
 
@@ -84,8 +79,5 @@ public class FishBonus2 : Fish
     public override void Die(HurtMode deathMode)
     {
         DefaultDie(deathMode);
-
-        // Both the default die and the base Die run, so shared death effects may happen twice.
-        base.Die(deathMode);
     }
 }

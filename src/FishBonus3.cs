@@ -22,13 +22,14 @@ public class FishBonus3 : Fish
     {
         base.Update();
 
-        // Once close enough to the destination the charge timer starts and is never stopped.
+        // Once close enough to the destination the charge timer starts; it stops when it reaches
+        // timeDelta.
         if(Vector3.Distance(transform.position,destination.transform.position) <= distanceToTriggerCharge)
         {
             iniTime = true;
         }
 
-        if(iniTime)
+        if(iniTime && time < timeDelta)
         {
             Timer();
         }
@@ -42,8 +43,8 @@ public class FishBonus3 : Fish
         if (time > timeDelta)
         {
             time = timeDelta;
-            // After timeDelta seconds the stats switch; time stays clamped at timeDelta, so these
-            // assignments repeat every frame afterwards.
+            // After timeDelta seconds the stats switch once; time stays clamped at timeDelta, which
+            // stops the timer.
             if (time == timeDelta)
             {
                 // Equivalent to setting life to newLife.

@@ -27,7 +27,7 @@ public class FishDrop : Fish
         // One power-up candidate is chosen at spawn; the roll at death only decides whether it
         // drops.
         int index = Random.Range(0, powerUps.Length);
-        powerUp = powerUps[index];
+        if (powerUps.Length > 0) powerUp = powerUps[index];
     }
 
     public override void Die(HurtMode deathMode)

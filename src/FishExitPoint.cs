@@ -9,7 +9,7 @@ using UnityEngine;
 public class FishExitPoint : MonoBehaviour
 {
     /// <summary>
-    /// Static, so points stay registered across scene loads and are never removed.
+    /// Static; a point leaves it when destroyed, so a reloaded scene holds only its own points.
     /// </summary>
     static List<Transform> registeredPoints = new List<Transform>();
     public static List<Transform> RegisteredPoints => registeredPoints;
@@ -19,5 +19,10 @@ public class FishExitPoint : MonoBehaviour
     {
         // Every exit point registers itself on Awake, before fish read the list.
         registeredPoints.Add(this.transform);
+    }
+
+    private void OnDestroy()
+    {
+        registeredPoints.Remove(this.transform);
     }
 }

@@ -123,8 +123,7 @@ public class GameManager : SingletonSemiGod<GameManager>
     }
 
     public void Restart(){
-        // Reloading the scene resets all scene state, but static fields like the exit point list
-        // keep their values.
+        // Reloading the scene resets all scene state; static fields keep their values.
         SceneManager.LoadScene(SceneManager.GetActiveScene().name);
     }
 }

@@ -57,8 +57,8 @@ public class LangData : ScriptableObject
 
     public LangString GetString(int id)
     {
-        // An id past the end gives an empty entry; a negative id is not checked here.
-        if(id >= strings.Length)
+        // An id outside the strings gives an empty entry.
+        if(id < 0 || id >= strings.Length)
         {
             return new LangString();
         }
@@ -67,11 +67,11 @@ public class LangData : ScriptableObject
     }
 
     /// <summary>
-    /// Returns the matching translation, else the default string; null for an id past the end.
+    /// Returns the matching translation, else the default string; null for an id outside the strings.
     /// </summary>
     public string GetStringTranslation(int id, ShortCode shorCode)
     {
-        if(id >= strings.Length)
+        if(id < 0 || id >= strings.Length)
         {
             return null;
         }

@@ -30,7 +30,7 @@ public class Lang_TMPro_UGUI : MonoBehaviour
         // never stay in the list.
         allTexts.Add(this);
 
-        ChangeText(langData.CurrentLanguage);
+        if (langData) ChangeText(langData.CurrentLanguage);
     }
 
     private void OnDestroy()

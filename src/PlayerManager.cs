@@ -386,8 +386,8 @@ public class PlayerManager : SingletonSemiGod<PlayerManager>
 
     public void Die()
     {
-        // No death while a tutorial manager exists; the player stays alive.
-        if (SingletonSemiGod<TutorialManager>.Instance) return;
+        // No death while a tutorial manager exists, where the player stays alive, nor a second one.
+        if (SingletonSemiGod<TutorialManager>.Instance || !isAlive) return;
 
         isAlive = false;
 

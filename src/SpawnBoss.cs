@@ -31,9 +31,8 @@ public class SpawnBoss : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // This runs every frame, so a new wave starts each frame until all waves are used, without
-        // waiting for EnemyDefeated.
-        StartNextWave();
+        // Only the first wave starts here; each later one waits for EnemyDefeated.
+        if (_currentWave < 0) StartNextWave();
     }
 
     private void StartNextWave()

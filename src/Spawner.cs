@@ -45,7 +45,7 @@ public class Spawner : SingletonSemiGod<Spawner>
         public float startSpawnPercentage;
         public float percentageGainPerWave;
         /// <summary>
-        /// Runtime chance in percent. Awake sets it, and each wave roll resets or raises it.
+        /// Runtime chance in percent. ChangePhase sets it, and each wave roll resets or raises it.
         /// </summary>
         [HideInInspector] public float currentPercentage;
     }
@@ -221,7 +221,8 @@ public class Spawner : SingletonSemiGod<Spawner>
         duration = phase.duration;
         waveDelta = phase.waveDelta;
         queueDelta = phase.queueDelta;
-
+        for (int i = 0; i < fishesToSpawn.Length; i++)
+            fishesToSpawn[i].currentPercentage = fishesToSpawn[i].startSpawnPercentage;
     }
 
     /// <summary>
@@ -235,9 +236,8 @@ public class Spawner : SingletonSemiGod<Spawner>
         {
             if (!gm.Paused)
             {
-                yield return null;
+                passedTime += Time.deltaTime;
             }
-            passedTime += Time.deltaTime;
             if (passedTime >= delta)
             {
                 finished = true;

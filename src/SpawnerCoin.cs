@@ -16,10 +16,11 @@ public class SpawnerCoin : MonoBehaviour
 
     private void Update()
     {
-        // Spawns a coin every frame while that fish's life stays at or below zero.
-        if(fish.life <= 0)
+        // Spawns one coin when that fish's life drops to zero, then stops watching it.
+        if(fish && fish.life <= 0)
         {
             SpawnCoinDD();
+            fish = null;
         }
     }
 

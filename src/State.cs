@@ -45,6 +45,7 @@ public class State
         if (isActive)
         {
             EndEffect();
+            isActive = false;
         }
 
         this.data = data;

@@ -199,5 +199,8 @@ namespace UnityEngine
     public class RectTransform : Transform
     {
         public Vector2 sizeDelta;
+
+        /// <summary>The rectangle's size, taken as its sizeDelta (no anchors here).</summary>
+        public Rect rect => new Rect { width = sizeDelta.x };
     }
 }

@@ -11,6 +11,11 @@ namespace UnityEngine
         public Vector2(float x, float y) { this.x = x; this.y = y; }
     }
 
+    public struct Rect
+    {
+        public float width;
+    }
+
     public struct Vector3
     {
         public float x;
@@ -220,6 +225,7 @@ namespace UnityEngine
     {
         public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
         public static float Cos(float f) => (float)Math.Cos(f);
+        public static int RoundToInt(float f) => (int)Math.Round(f);
     }
 
     /// <summary>A fixed seed, so the same input gives the same run.</summary>

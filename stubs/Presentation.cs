@@ -117,6 +117,7 @@ namespace UnityEngine.UI
     public class ScrollRect : Behaviour
     {
         public Scrollbar horizontalScrollbar;
+        public RectTransform viewport;
     }
 
     public class RectOffset

@@ -37,6 +37,30 @@ public class GameTests
             bool spawned = queued.Contains(extra.prefab.name);
             Assert.Equal(spawned ? extra.startSpawnPercentage : extra.startSpawnPercentage + extra.percentageGainPerWave, extra.currentPercentage);
         }
+
+        SingletonSemiGod<Spawner>.Instance.EndPhase();
+        Assert.All(SingletonSemiGod<Spawner>.Instance.CurrentPhase.fishesToSpawn, extra => Assert.Equal(extra.startSpawnPercentage, extra.currentPercentage));
+    }
+
+    [Fact]
+    public void QueuedFishComeOutOneEachQueueDeltaOfUnpausedTime()
+    {
+        var play = new Play();
+        Spawner spawner = SingletonSemiGod<Spawner>.Instance;
+        for (int i = 0; i < 3; i++) spawner.AddFishToSpawn(spawner.CurrentPhase.baseFish);
+        int Spawned() => Engine.Objects.Count(o => o.GetComponent<Fish>());
+
+        play.Wait(0.2f);
+        Assert.Equal(1, Spawned());
+        play.Run("press pause");
+        play.Wait(1);
+        play.Run("press pause");
+        play.Wait(0.1f);
+        Assert.Equal(1, Spawned());
+        play.Wait(0.1f);
+        Assert.Equal(2, Spawned());
+        play.Wait(0.35f);
+        Assert.Equal(3, Spawned());
     }
 
     [Fact]
@@ -173,6 +197,8 @@ public class GameTests
 
         play.Run("press money");
         PlayerManager.Instance.Hurt(100);
+        play.Wait(0.5f);
+        PlayerManager.Instance.Hurt(10);
         play.Wait(1.5f);
         Assert.True(GameManager.Instance.Lost);
         Assert.True(Play.Find("Game Over Panel").GetComponent<Animator>().GetBool("Open"));
@@ -183,5 +209,7 @@ public class GameTests
         Assert.False(fish);
         Assert.False(GameManager.Instance.Lost);
         Assert.Equal("0000", Play.Text("Money"));
+        Assert.Equal(4, FishExitPoint.Count);
+        Assert.Equal(2, BossEntrancePoint.Count);
     }
 }

@@ -21,10 +21,12 @@ public class LangDataTests
     }
 
     [Fact]
-    public void IdPastTheEndGivesNothing()
+    public void IdOutsideTheStringsGivesNothing()
     {
         Assert.Null(lang.GetStringTranslation(lang.Strings.Length, LangData.ShortCode.EN));
         Assert.Null(lang.GetString(lang.Strings.Length).DefaultString);
+        Assert.Null(lang.GetStringTranslation(-1, LangData.ShortCode.EN));
+        Assert.Null(lang.GetString(-1).DefaultString);
     }
 
     [Fact]

@@ -1,3 +1,4 @@
+using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -20,15 +21,17 @@ public class MenuTests
     }
 
     [Fact]
-    public void DraggingTheScrollbarSnapsItToTheNearestCardsCentre()
+    public void DraggingTheScrollbarCentresTheNearestCardInTheView()
     {
         new Play("Menu");
-        float width = 200, spacing = 20, full = Assets.Cards.Count * (width + spacing);
+        float width = 200, spacing = 20, padding = 20, viewport = 1080;
+        float scrollable = 2 * padding + Assets.Cards.Count * (width + spacing) - spacing - viewport;
+        float Centred(int card) => (padding + card * (width + spacing) + width / 2 - viewport / 2) / scrollable;
 
         Compendium.value = 0.33f;
-        Assert.Equal((3 * (width + spacing) + width / 2) / full, Compendium.value, 4);
+        Assert.Equal(Centred(4), Compendium.value, 4);
         Compendium.value = 1;
-        Assert.Equal(((Assets.Cards.Count - 1) * (width + spacing) + width / 2) / full, Compendium.value, 4);
+        Assert.Equal(Centred(7), Compendium.value, 4);
     }
 
     [Fact]
@@ -48,8 +51,13 @@ public class MenuTests
         string prefs = System.IO.Path.GetTempFileName();
         var play = new Play("Menu", prefs);
         Assert.Equal("Compendium", Play.Text("Compendium Title"));
+        TextMeshProUGUI unset = new GameObject("Unset", typeof(RectTransform)).AddComponent<TextMeshProUGUI>();
+        unset.text = "Default";
+        unset.gameObject.AddComponent<Lang_TMPro_UGUI>();
         play.Run("press IT");
         Assert.Equal("Compendio", Play.Text("Compendium Title"));
+        Assert.Equal("Default", unset.text);
+        Assert.DoesNotContain("[Exception]", play.Output.ToString());
         Assert.Equal("Lingua", Play.Text("Language Title"));
         Assert.Equal("Fishdex", Play.Text("Fishdex Title"));
 

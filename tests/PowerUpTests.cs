@@ -105,10 +105,15 @@ public class PowerUpTests
         var play = new Play();
         FishDrop never = DropFish(new Vector3(-4, 1.5f, 6), -1);
         FishDrop always = DropFish(new Vector3(-4, 1.5f, -6), 100);
+        FishDrop none = DropFish(new Vector3(-4, 1.5f, 0), 100);
+        none.powerUps = new FishDrop.SpawnablePowerUp[0];
         play.Wait(0.1f);
         never.Die(Fish.HurtMode.Touch);
         always.Die(Fish.HurtMode.Touch);
+        none.Die(Fish.HurtMode.Touch);
         play.Wait(0.1f);
+        Assert.Contains("Power Ups array has no elements", play.Output.ToString());
+        Assert.DoesNotContain("[Exception]", play.Output.ToString());
 
         GameObject powerUp = GameObject.FindGameObjectWithTag("Power-Up");
         Assert.Single(Engine.Objects, o => o.CompareTag("Power-Up"));

@@ -46,6 +46,9 @@ public class SpecialFishTests
         Fish swinging = Play.Spawn("FishBonus2", new Vector3(-4, 1.5f, 4));
         Fish charging = Play.Spawn("FishBonus3", new Vector3(-3, 1.5f, -4));
         play.Wait(0.1f);
+        Vector3 start = swinging.transform.position;
+        play.Wait(1);
+        Assert.Equal(swinging.movementSpeed * GameManager.Instance.GlobalSpeed, Vector3.Distance(start, swinging.transform.position), 1);
         play.TapOn(swinging.transform.position);
         Assert.Equal(PlayerManager.Instance.transform.position.x, swinging.transform.position.x, 1);
         play.Wait(0.5f);
@@ -55,5 +58,21 @@ public class SpecialFishTests
         play.Wait(4);
         Assert.True(charging.movementSpeed > before);
         Assert.Equal(Fish.SwipeWeakness.Low, charging.swipeWeakness);
+        float charged = charging.life;
+        play.TapOn(charging.transform.position);
+        play.Wait(0.1f);
+        Assert.Equal(charged - 1, charging.life);
+    }
+
+    [Fact]
+    public void AFishBonus2SwipedOffTheSeaDropsOneCoin()
+    {
+        var play = new Play();
+        Fish fish = Play.Spawn("FishBonus2", new Vector3(-4, 1.5f, -6));
+        play.SwipeThrough(fish.transform.position);
+        play.Wait(1);
+
+        Assert.False(fish);
+        Assert.Single(Engine.Objects, o => o.name == "Coin(Clone)");
     }
 }
