@@ -65,18 +65,17 @@ public class AchievementManager : SingletonSemiGod<AchievementManager>
     }
     void Touchs()
     {
-        // Uses equality, not >=, so a tier unlocks only if a frame sees the counter at exactly the
-        // threshold; if the counter moves past it between two frames, the tier is never reached.
-        // Each num array needs at least three entries.
-        if (count == achiSO.num[0])
+        // A tier unlocks once a frame sees the counter at or past its threshold, also when the
+        // counter moves past it between two frames. Each num array needs at least three entries.
+        if (count >= achiSO.num[0])
         {
             Achievement.touch1 = true;       
         }
-        if (count == achiSO.num[1])
+        if (count >= achiSO.num[1])
         {
             Achievement.touch2 = true;
         }
-        if (count == achiSO.num[2])
+        if (count >= achiSO.num[2])
         {
             Achievement.touch3 = true;
 
@@ -84,60 +83,60 @@ public class AchievementManager : SingletonSemiGod<AchievementManager>
     }
     void Swipe ()
     {
-        if (countSwipe == achiSwipe.num[0])
+        if (countSwipe >= achiSwipe.num[0])
         {
             Achievement.swipe1 = true;
         }
-        if (countSwipe == achiSwipe.num[1])
+        if (countSwipe >= achiSwipe.num[1])
         {
             Achievement.swipe2 = true;
         }
-        if ( countSwipe == achiSwipe.num[2])
+        if ( countSwipe >= achiSwipe.num[2])
         {
             Achievement.swipe3 = true;
         }
     }
     void Boos1 ()
     {
-        if (countBoss1 == Boss1.num[0])
+        if (countBoss1 >= Boss1.num[0])
         {
             Achievement.boss1A = true;
         }
-        if (countBoss1 == Boss1.num[1])
+        if (countBoss1 >= Boss1.num[1])
         {
             Achievement.boss1B = true;
         }
-        if (countBoss1 == Boss1.num[2])
+        if (countBoss1 >= Boss1.num[2])
         {
             Achievement.boss1C = true;
         }
     }
     void Boos2()
     {
-    if (countBoss2 == Boss2.num[0])
+    if (countBoss2 >= Boss2.num[0])
         {
             Achievement.boos2A = true;
         }
-    if (countBoss2 == Boss2.num[1])
+    if (countBoss2 >= Boss2.num[1])
         {
             Achievement.boos2B = true;
         }
-    if (countBoss2 == Boss2.num[2])
+    if (countBoss2 >= Boss2.num[2])
         {
             Achievement.boos2C = true;
         }
     }
     void CoinSimple()
     {
-        if (countCoin == Coin.num[0])
+        if (countCoin >= Coin.num[0])
         {
             Achievement.coin1 = true;
         }
-        if (countCoin == Coin.num[1])
+        if (countCoin >= Coin.num[1])
         {
             Achievement.coin2 = true;
         }
-        if (countCoin == Coin.num[2])
+        if (countCoin >= Coin.num[2])
         {
             Achievement.coin3 = true;
         }
@@ -152,18 +151,18 @@ public class AchievementManager : SingletonSemiGod<AchievementManager>
     {
         if (countCoin > PlayerPrefs.GetInt("TotalCoin"))
         {
-            if (countCoin == CoinTotal.num[0])
+            if (countCoin >= CoinTotal.num[0])
             {
                 PlayerPrefs.SetInt("TotalCoin", countCoin);
                 Achievement.coinTotal1 = true;
                 Debug.Log("coin totales " + countCoin);
             }
-            if (countCoin == CoinTotal.num[1])
+            if (countCoin >= CoinTotal.num[1])
             {
                 PlayerPrefs.SetInt("TotalCoin", countCoin);
                 Achievement.coinTotal2 = true;
             }
-            if (countCoin == CoinTotal.num[2])
+            if (countCoin >= CoinTotal.num[2])
             {
                 PlayerPrefs.SetInt("TotalCoin", countCoin);
                 Achievement.coinTotal3 = true;
@@ -174,15 +173,15 @@ public class AchievementManager : SingletonSemiGod<AchievementManager>
 
     private void Power_Up()
     {
-        if (countPowerUp == PowerUp.num[0])
+        if (countPowerUp >= PowerUp.num[0])
         {
             Achievement.powerUp1 = true;
         }
-        if (countPowerUp == PowerUp.num[1])
+        if (countPowerUp >= PowerUp.num[1])
         {
             Achievement.powerUp2 = true;
         }
-        if (countPowerUp == PowerUp.num[2])
+        if (countPowerUp >= PowerUp.num[2])
         {
             Achievement.powerUp3 = true;
         }

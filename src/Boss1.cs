@@ -195,6 +195,9 @@ public class Boss1 : MonoBehaviour
 
     public void Hurt(float damage)
     {
+        // Hits after death, in the frame before the collider goes, are ignored.
+        if (health <= 0) return;
+
         health -= damage;
 
         if (health <= 0)
@@ -211,8 +214,8 @@ public class Boss1 : MonoBehaviour
     private void Die()
     {
         chest.DropMoney(coinToDropPrefab, coinsToDrop, dropDelta);
-        // The chest drop happens once here; removing the collider in the coroutine stops further
-        // hits.
+        // The chest drop happens once here; Hurt ignores later hits and the coroutine removes the
+        // collider.
         StartCoroutine(GetSmallerAndDie(0.35f));
 
     }

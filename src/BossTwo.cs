@@ -64,10 +64,11 @@ public class BossTwo : MonoBehaviour
 
     public void Hurt(float damage)
     {
+        // Destroy takes effect at frame end, so further hits that frame are ignored here.
+        if (health <= 0) return;
+
         health -= damage;
 
-        // The count rises on every hit at or below zero; Destroy takes effect at frame end, so
-        // further hits that frame count again.
         if (health <= 0)
         {
             Die();
@@ -87,9 +88,8 @@ public class BossTwo : MonoBehaviour
 
     private void OnCollisionEnter(Collision collision)
     {
-        // Damage is taken from whichever CoralBehaviour is found first in the scene, not
-        // necessarily the one that collided.
-        CoralBehaviour coral = GameObject.FindObjectOfType<CoralBehaviour>();
+        // Damage is taken from the coral that collided.
+        CoralBehaviour coral = collision.gameObject.GetComponent<CoralBehaviour>();
 
         if(collision.gameObject.GetComponent<CoralBehaviour>())
         {

@@ -182,7 +182,7 @@ public abstract class Fish : MonoBehaviour
 	public void RemoveSpeedBuff(float multiplier){
 		speedMultiplier -= multiplier;
 		//Set back the layer on the "default"
-		if(speedMultiplier <= 1f)
+		if(speedMultiplier <= 0f)
 		{
 			foreach(var item in mrs)
 			{

@@ -35,9 +35,8 @@ public class FishDrop : Fish
         if(powerUps.Length == 0)
             Debug.LogWarning(this.name + " - FishDrop [Die]: Power Ups array has no elements.");
 
-        // Range(0,100) gives 0..99 and the test uses <=, so 0 never drops and 99 or more always
-        // drops.
-        if(Random.Range(0, probabilityRange) <= powerUp.probabilityToSpawn)
+        // Range(0,100) gives 0..99 and the test uses <, so 0 never drops and 100 always drops.
+        if(Random.Range(0, probabilityRange) < powerUp.probabilityToSpawn)
         {
             Instantiate(powerUp.prefab, transform.position, powerUp.prefab.transform.localRotation);
         }

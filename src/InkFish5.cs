@@ -29,8 +29,6 @@ public class InkFish5 : MonoBehaviour
         mousepos = Camera.main.ScreenToWorldPoint(mousepos);
          
 
-        // The destroy check sits inside the pressed branch, so the ink only disappears on a frame
-        // while the button is held after autoDeleteTime.
         if (isPressed)
         {
             AudioManager._inchiostro = true;
@@ -38,11 +36,12 @@ public class InkFish5 : MonoBehaviour
             // on destroy.
             GameObject mask = Instantiate(maskPrefab, mousepos, maskPrefab.transform.rotation);
             mask.transform.parent = gameObject.transform;
-            if (t >= autoDeleteTime)
-            {
-                SingletonSemiGod<GameManager>.Instance.Player.canTouch = true;
-                Destroy(this.gameObject);
-            }
+        }
+        // The ink goes after autoDeleteTime whether or not the button is held.
+        if (t >= autoDeleteTime)
+        {
+            SingletonSemiGod<GameManager>.Instance.Player.canTouch = true;
+            Destroy(this.gameObject);
         }
 
         if (Input.GetMouseButtonDown(0))

@@ -176,16 +176,16 @@ public class InputManager : MonoBehaviour
                 {
                     // Three staggered copies of the miss effect, each smaller and slower, give a
                     // spread burst; each needs air as its maxX target.
-                    GameObject effect = Instantiate(missTouchEffect, hit.point, hitTouchEffect.transform.localRotation);
+                    GameObject effect = Instantiate(missTouchEffect, hit.point, missTouchEffect.transform.localRotation);
                     effect.GetComponent<GoToAir>().maxX = air;
 
-                    GameObject effect2 = Instantiate(missTouchEffect, hit.point, hitTouchEffect.transform.localRotation);
+                    GameObject effect2 = Instantiate(missTouchEffect, hit.point, missTouchEffect.transform.localRotation);
                     effect2.transform.localScale *= 0.75f;
                     effect2.transform.position += new Vector3(-0.15f, 0, 0.3f);
                     effect2.GetComponent<GoToAir>().maxX = air;
                     effect2.GetComponent<GoToAir>().speed *= 0.9f;
 
-                    GameObject effect3 = Instantiate(missTouchEffect, hit.point, hitTouchEffect.transform.localRotation);
+                    GameObject effect3 = Instantiate(missTouchEffect, hit.point, missTouchEffect.transform.localRotation);
                     effect3.transform.position += new Vector3(-0.35f, 0, 0.15f);
                     effect3.transform.localScale *= 0.5f;
                     effect3.GetComponent<GoToAir>().maxX = air;

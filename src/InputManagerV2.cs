@@ -47,6 +47,7 @@ public class InputManagerV2 : MonoBehaviour
     [SerializeField] private float swipeStunRecoveryTime = 1f; // Il tempo di stordimento dato da troppi swipe insieme
     private int swipesDone; // Numero di swipe effettuati attualmente
     private float swipesStunTimer; // Timer dello stordimento
+    private Coroutine swipeStunRecovery; // Recupero dallo stordimento in corso
 
     [Header("VFX")]
     [SerializeField] private GameObject vfxTouchMiss;
@@ -386,10 +387,9 @@ public class InputManagerV2 : MonoBehaviour
             // With defaults, more than two swipes within one 1-second check start the stun.
             if(swipesDone > swipeStunMaxSwipes)
             {
-                // Each qualifying check starts another recovery coroutine; an earlier one
-                // finishing resets the cooldown and hides the VFX while a later one is still
-                // running.
-                StartCoroutine(TooManySwipeRecovery(swipeStunRecoveryTime));
+                // A new stun restarts the recovery, so an earlier one cannot end it early.
+                if (swipeStunRecovery != null) StopCoroutine(swipeStunRecovery);
+                swipeStunRecovery = StartCoroutine(TooManySwipeRecovery(swipeStunRecoveryTime));
                 vfxSwipeStun.SetActive(true);
             }
             swipesDone = 0;

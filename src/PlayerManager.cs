@@ -172,18 +172,9 @@ public class PlayerManager : SingletonSemiGod<PlayerManager>
                 returningToPosition = true;
             }
 
-            // The move is applied once for each bound it stays inside, so inside both bounds it is
-            // applied twice per frame; past either bound it is applied once and the return starts.
-            if (checkVector.z > -swipeRange)
-            {
-                transform.position += swipeVector;
-            }
-            else
-            {
-                returningToPosition = true;
-            }
-
-            if (checkVector.z < swipeRange)
+            // The move is applied once while it stays inside both bounds; past either bound the
+            // return starts.
+            if (checkVector.z > -swipeRange && checkVector.z < swipeRange)
             {
                 transform.position += swipeVector;
             }
@@ -359,7 +350,7 @@ public class PlayerManager : SingletonSemiGod<PlayerManager>
 
     public void HealWithVFX(float amount)
     {
-        Heal(amount, true);
+        Heal(amount, false);
     }
 
     /// <summary>

@@ -150,9 +150,9 @@ public class Spawner : SingletonSemiGod<Spawner>
 
             for (int i = 0; i < fishesToSpawn.Length; i++)
             {
-                // Random.Range(int, int) returns 0 to 99. At 0% an entry still spawns one roll in
-                // a hundred, and at 99% or more it always spawns.
-                if (Random.Range(0, 100) <= fishesToSpawn[i].currentPercentage)
+                // Random.Range(int, int) returns 0 to 99. At 0% an entry never spawns, and at 100%
+                // or more it always spawns.
+                if (Random.Range(0, 100) < fishesToSpawn[i].currentPercentage)
                 {
                     toSpawn.Enqueue(fishesToSpawn[i].prefab);
                     // After a spawn the chance falls back to its start value. A miss adds the

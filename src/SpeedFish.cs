@@ -45,7 +45,7 @@ public class SpeedFish : MonoBehaviour
 			
 		}
 		
-		for(int i = 0; i < buffedFishes.Count; i++){
+		for(int i = buffedFishes.Count - 1; i >= 0; i--){
 			if(buffedFishesThisFrame.Contains(buffedFishes[i]) == false){
 				buffedFishes[i].RemoveSpeedBuff(buffMultiplier);
 				buffedFishes.Remove(buffedFishes[i]);

@@ -160,7 +160,7 @@ public class TutorialManager : SingletonSemiGod<TutorialManager>
                         exitTouchExample.Invoke();
                         ChangePhase(TutorialPhase.TouchVerification);
                     }
-                    else if (exampleFish.position.x >= screenCenter.position.x)
+                    else if (exampleFish.position.x >= screenCenter.position.x && exampleFish.GetComponent<Fish>().movementSpeed > 0)
                     {
                         exampleFish.GetComponent<Fish>().movementSpeed = 0;
                         firstFishReachedCenter.Invoke();
@@ -291,9 +291,7 @@ public class TutorialManager : SingletonSemiGod<TutorialManager>
                             else
                             {
                                 exitSwipeVerification.Invoke();
-                                // The wait uses the swfd value although this is the non-dumb
-                                // phase.
-                                yield return new WaitForSeconds(swfd_TimeToWaitBeforePhaseChange);
+                                yield return new WaitForSeconds(sw_TimeToWaitBeforePhaseChange);
                                 ChangePhase(TutorialPhase.RandomBallFish);
                                 break;
                             }
@@ -311,13 +309,12 @@ public class TutorialManager : SingletonSemiGod<TutorialManager>
                     {
                         stopSpawn = true;
                         thatIdiotDied.Invoke();
-                        yield return new WaitForSeconds(tvfd_TimeToWaitBeforePhaseChange);
+                        yield return new WaitForSeconds(swfd_TimeToWaitBeforePhaseChange);
                         ChangePhase(TutorialPhase.SwipeVerificationForDumb);
                     }
                     else
                     {
-                        // This phase reuses the tvfd kill count and wait times.
-                        if (killedFishes >= tvfd_FishToKill)
+                        if (killedFishes >= swfd_FishToKill)
                         {
                             if (spawnedFishes.Count > 0)
                             {
@@ -326,14 +323,14 @@ public class TutorialManager : SingletonSemiGod<TutorialManager>
                             else
                             {
                                 exitSwipeVerificationForDumb.Invoke();
-                                yield return new WaitForSeconds(tvfd_TimeToWaitBeforePhaseChange);
+                                yield return new WaitForSeconds(swfd_TimeToWaitBeforePhaseChange);
                                 ChangePhase(TutorialPhase.RandomBallFish);
                                 break;
                             }
                         }
                         if (!stopSpawn)
                         {
-                            SpawnFishes(tvfd_SpawnDelta, firstFishPrefab);
+                            SpawnFishes(swfd_SpawnDelta, firstFishPrefab);
                         }
                     }
                     break;

@@ -39,7 +39,7 @@ public class AchievementTests
     }
 
     [Fact]
-    public void EachCounterUnlocksItsTierAtItsThreshold()
+    public void EachCounterUnlocksTheTiersItHasReached()
     {
         var play = new Play();
         AchievementManager.count = Assets.Touch.num[1] - 1;
@@ -52,8 +52,9 @@ public class AchievementTests
 
         Assert.False(Achievement.touch2);
         Assert.True(Achievement.swipe3 && Achievement.boss1A && Achievement.boos2B && Achievement.coin1 && Achievement.powerUp3);
-        Assert.False(Achievement.swipe1 || Achievement.boss1B || Achievement.boos2A || Achievement.coin2 || Achievement.powerUp1);
-        AchievementManager.count++;
+        Assert.True(Achievement.swipe1 && Achievement.boos2A && Achievement.powerUp1);
+        Assert.False(Achievement.boss1B || Achievement.boos2C || Achievement.coin2);
+        AchievementManager.count += 2;
         play.Wait(0.1f);
         Assert.True(Achievement.touch2);
     }
