@@ -91,7 +91,7 @@ public class BossTwo : MonoBehaviour
         // Damage is taken from the coral that collided.
         CoralBehaviour coral = collision.gameObject.GetComponent<CoralBehaviour>();
 
-        if(collision.gameObject.GetComponent<CoralBehaviour>())
+        if(coral)
         {
 
             Debug.Log("Chocaste con una coral");

@@ -147,7 +147,7 @@ public class PowerUpTests
     }
 
     [Fact]
-    public void InkFromAnInkFishStopsTapsUntilThePlayerRubsItAway()
+    public void InkFromAnInkFishStopsTapsUntilItGoesAndARubLeavesMasks()
     {
         var play = new Play();
         play.Run("press godmode");
